@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+namespace LanguageConfig
+{
+    internal partial class LanguageLoader
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public static EDMPro.Common.LngInfo LoadLanguage()
+        {
+            // The whole file text is read into memory before deserializing, so the file is closed
+            // by the time parsing starts.
+            System.IO.StringReader languageReader = new System.IO.StringReader((string)ReadLanguageText());
+            System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(EDMPro.Common.LngInfo));
+            EDMPro.Common.LngInfo languageInfo = (EDMPro.Common.LngInfo)Deserialize2(serializer, languageReader);
+            return languageInfo;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string ReadLanguageFile()
+        {
+            DataAccess.SqliteDataAccess dataAccess = new DataAccess.SqliteDataAccess();
+            // The language name is the first string read from the data store.
+            string languageName = (string)GetEntryValue(dataAccess);
+            // The path is the startup folder, a fixed folder segment, the stored language name and
+            // a fixed suffix joined with plain string concatenation, so the segments must carry
+            // their own separators.
+            bool fileExists = FileExists(ConcatPaths(GetStartupPath(), Resources2.ResourceLookup.GetString(3872), languageName, Resources2.ResourceLookup.GetString(3886)));
+            if (!fileExists)
+            {
+                // When the chosen language's file is absent, the default language name is used
+                // instead; the default file is not checked and OpenText throws if it is missing
+                // too.
+                languageName = Resources2.ResourceLookup.GetString(3076);
+            }
+            System.IO.StreamReader fileReader = (System.IO.StreamReader)OpenText(ConcatPaths(GetStartupPath(), Resources2.ResourceLookup.GetString(3872), languageName, Resources2.ResourceLookup.GetString(3886)));
+            string languageText = (string)ReadToEnd2(fileReader);
+            // The reader is closed only on success; an exception in ReadToEnd leaves it open.
+            CloseReader(fileReader);
+            return languageText;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public LanguageLoader()
+        {
+            InitializeHost();
+            InitializeInstance(this);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object ReadLanguageText()
+        {
+            return ReadLanguageFile();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object Deserialize2(object e, object o) => ((System.Xml.Serialization.XmlSerializer)e).Deserialize((System.IO.TextReader)o);
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object GetEntryValue(object e) => ((DataAccess.SqliteDataAccess)e).GetFirstString();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object GetStartupPath()
+        {
+            return System.Windows.Forms.Application.StartupPath;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object ConcatPaths(object e, object o, object v, object w)
+        {
+            return string.Concat((string)e, (string)o, (string)v, (string)w);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static bool FileExists(object e)
+        {
+            return System.IO.File.Exists((string)e);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object OpenText(object e)
+        {
+            return System.IO.File.OpenText((string)e);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static object ReadToEnd2(object e) => ((System.IO.TextReader)e).ReadToEnd();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void CloseReader(object e) => ((System.IO.TextReader)e).Close();
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        internal static void InitializeHost()
+        {
+            RwgJ1875qAK2x6iW90.StartupInitializer.Initialize();
+        }
+    }
+}
+namespace AppStartup
+{
+    internal static class AppLauncher
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        [STAThread]
+        private static void Main()
+        {
+            System.Windows.Forms.Application.EnableVisualStyles();
+            // Must run before any window is created, otherwise Windows Forms throws.
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            RwgJ1875qAK2x6iW90.StartupInitializer.Initialize();
+            bool createdNew;
+            // The named mutex is requested with initial ownership; createdNew is false when
+            // another running copy already holds the name, which is what limits the program to one
+            // instance.
+            System.Threading.Mutex instanceMutex = new System.Threading.Mutex(true, Resources2.ResourceLookup.GetString(3898), out createdNew);
+            if (createdNew)
+            {
+                // The language dialog is modal and must close before the main window is built, so
+                // the window can use the chosen language.
+                EDMPro.Verify.LngChoose languageDialog = new EDMPro.Verify.LngChoose();
+                languageDialog.ShowDialog();
+                System.Windows.Forms.Application.Run(new EDMPro.Verify.MainForm());
+                // Keeps the mutex reachable until the main window closes; without it the mutex
+                // could be collected during Application.Run, releasing the name and letting a
+                // second copy start.
+                GC.KeepAlive(instanceMutex);
+            }
+            else
+            {
+                System.Windows.Forms.MessageBox.Show(Resources2.ResourceLookup.GetString(3916));
+            }
+        }
+    }
+}
