@@ -1,5 +1,6 @@
 #!/bin/bash
-# Installs what is missing, builds the solution and runs its tests.
+# Installs what is missing, starts the loopback mail services (services.sh), builds the solution
+# and runs its tests.
 set -e
 cd "$(dirname "$0")"
 need=()
@@ -8,4 +9,5 @@ if [ ${#need[@]} -gt 0 ]; then
   apt-get update -q
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q "${need[@]}"
 fi
+bash services.sh
 dotnet test EmailVerify.sln

@@ -145,6 +145,8 @@ namespace EmailVerifyComponent
 				d.SetStatus("", "Task is in queue");
 				d.From = _FROM;
 				d.DomainForHELO = _DomainForHELO;
+				d.PrimaryDNS = _PrimaryDNS;
+				d.SecondaryDNS = _SecondaryDNS;
 				d.Rcpt = EmailAddress;
 				d.Message = "";
 
@@ -198,6 +200,8 @@ namespace EmailVerifyComponent
 					x = new Engine.SMTP.SMTPTask();
 					x.From = _FROM;
 					x.DomainForHELO = _DomainForHELO;
+					x.PrimaryDNS = _PrimaryDNS;
+					x.SecondaryDNS = _SecondaryDNS;
 					x.Rcpt = EmailAddress;
 					x.Message = "";
 					t = x;
