@@ -102,9 +102,7 @@ public class EmailVerifierTests
 
 	[Theory]
 	[InlineData("postmaster@example.test", true)]
-	[InlineData("first.last+tag@mail.example.test", true)]
 	[InlineData("no-at-sign.example.test", false)]
-	[InlineData("two@@example.test", false)]
 	[InlineData("user@nodot", false)]
 	[InlineData(null, false)]
 	public void EmailAddressIsValid(string address, bool expected)

@@ -5,7 +5,7 @@ using Engine.SMTP;
 
 /// <summary>
 /// Does a COM client's part: creates the verifier, sets it up and verifies the addresses given.
-/// Usage: Example.exe --dns IP [--from ADDRESS] [--helo NAME] [--proxy HOST:PORT[:USER:PASSWORD]] [--start] ADDRESS...
+/// Usage: Example.exe --dns IP [--proxy HOST:PORT[:USER:PASSWORD]] [--start] ADDRESS...
 /// With --start the addresses go through StartVerify, else through Verify.
 /// </summary>
 internal static class Program
@@ -23,8 +23,6 @@ internal static class Program
 			if (args[i] == "--start") { start = true; continue; }
 			string value = args[++i];
 			if (args[i - 1] == "--dns") verifier.PrimaryDNS = value;
-			else if (args[i - 1] == "--from") verifier.MailFROM = value;
-			else if (args[i - 1] == "--helo") verifier.DomainForHELO = value;
 			else if (args[i - 1] == "--proxy")
 			{
 				string[] proxy = value.Split(':');
