@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Common;
 using EmailVerifyComponent;
@@ -84,6 +86,25 @@ public class EmailVerifierTests
 		IResult result = NewVerifierThroughProxy(1).Verify("postmaster@example.test");
 		Assert.Equal(0, result.Code);
 		Assert.Equal(0, result.SMTPCode);
+	}
+
+	[Fact]
+	public void TimeoutSetAfterConstructionReachesVerifyAndMailer()
+	{
+		// A proxy that takes the connection and never answers.
+		TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		EmailVerifier verifier = NewVerifierThroughProxy(((IPEndPoint)silent.LocalEndpoint).Port);
+		verifier.Timeout = 1;
+		verifier.Tasks = new SMTPTasks();
+		Stopwatch clock = Stopwatch.StartNew();
+		SMTPTask task = verifier.StartVerify("postmaster@example.test");
+		Assert.Equal(0, verifier.Verify("postmaster@example.test").SMTPCode);
+		while (!task.Status.StartsWith(SMTPTask.DoneCode) && clock.ElapsedMilliseconds < 20000)
+			Thread.Sleep(50);
+		Assert.InRange(clock.ElapsedMilliseconds, 0, 20000);
+		Assert.Equal(0, task.Reply.IntCode);
+		silent.Stop();
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ namespace EmailVerifyComponent
     /// COM + object that represents email addresses verifier.
     /// </summary>
     [ComVisibleAttribute(true)]
-    [GuidAttribute("02A0BCF3-66F0-4736-A20B-8DD4C5FAAA57")]
+    [GuidAttribute("C4D03654-59FD-47D3-A53F-4B4F5D60CA1E")]
     [ProgIdAttribute("EmailVerifierComponent.IEmailVerifier")]
     public partial class EmailVerifier : IEmailVerifier
     {
@@ -69,11 +69,10 @@ namespace EmailVerifyComponent
 			{
 				_Mailer.Start();
 				_Mailer.SendingType = Engine.SMTP.SendingType.Direct;
-				// The thread count is copied only once, here. Setting MaxThreadsCount afterwards
-				// does not change _Mailer.ThreadsCount.
+				// The thread count is copied here; setting MaxThreadsCount afterwards copies it again.
 				_Mailer.ThreadsCount = _MaxThreadsCount;
-				// Seconds are converted to milliseconds here, so the default 60 becomes 60000. A
-				// later change to Timeout only updates the field and does not reach the mailer.
+				// Seconds are converted to milliseconds here, so the default 60 becomes 60000; setting
+				// Timeout afterwards converts it again.
 				_Mailer.Timeout = _Timeout * 1000;
 				// The SOCKS5 list holds _Proxy as its only entry. Verify passes this same list to
 				// every Sender it creates.
@@ -217,6 +216,7 @@ namespace EmailVerifyComponent
 						t.SendingMode = Engine.SMTP.TaskSendingMode.ScheduledStart;
 
 					z.Socks5List = _Mailer.Socks5List;
+					z.Timeout = _Mailer.Timeout;
 					z.smtpTask = t;
 					t.Sender = z;
 					// TestSend runs on the caller's thread. This task bypasses the mailer queue
@@ -277,7 +277,7 @@ namespace EmailVerifyComponent
 		{[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get { return (_MaxThreadsCount); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { _MaxThreadsCount = value; }
+			set { _MaxThreadsCount = value; _Mailer.ThreadsCount = value; }
 		}
 
 		/// <summary>
@@ -358,7 +358,7 @@ namespace EmailVerifyComponent
 		{[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			get { return (_Timeout); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			set { _Timeout = value; }
+			set { _Timeout = value; _Mailer.Timeout = value * 1000; }
 		}
 
 		/// <summary>
