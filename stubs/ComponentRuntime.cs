@@ -4,7 +4,7 @@ namespace Diagnostics
 {
 	internal static class NetworkSetup
 	{
-		internal static void Initialize() => RwgJ1875qAK2x6iW90.StartupInitializer.Initialize();
+		internal static void Initialize() => Protector.StartupInitializer.Initialize();
 	}
 }
 
@@ -15,9 +15,9 @@ namespace EmailVerifyComponent
 		/// <summary>
 		/// Whether the start hook has run.
 		/// </summary>
-		internal static bool IsLoaded(int key) => RwgJ1875qAK2x6iW90.StartupInitializer.HasRun;
+		internal static bool IsLoaded(int key) => Protector.StartupInitializer.HasRun;
 
-		internal static string GetString(int key) => Resources2.ResourceLookup.GetString(key);
+		internal static string GetString(int key) => Resources.ResourceLookup.GetString(key);
 	}
 
 	public partial class EmailVerifier

@@ -4,7 +4,7 @@ namespace DataProcessing
 {
 	internal partial class TextProcessor
 	{
-		internal static void kP6hERutsi8h0ydMAF(object instance) { }
+		internal static void InitializeInstance(object instance) { }
 	}
 }
 

@@ -2,17 +2,15 @@
 // The protector hides the program's strings; by the owner's rule this stand-in decodes nothing and
 // holds no text: each lookup answers a marker made from its key alone, so a job that needs a hidden
 // string stops there, with the key in its error.
-namespace Resources2
+namespace Resources
 {
 	internal static class ResourceLookup
 	{
 		internal static string GetString(int key) => "#" + key;
-
-		internal static string Mns3RsXmr7(int key) => GetString(key);
 	}
 }
 
-namespace RwgJ1875qAK2x6iW90
+namespace Protector
 {
 	// The protector's start hook: nothing to set up here beyond noting that it has run.
 	internal static class StartupInitializer
@@ -20,7 +18,5 @@ namespace RwgJ1875qAK2x6iW90
 		internal static bool HasRun { get; private set; }
 
 		internal static void Initialize() => HasRun = true;
-
-		internal static void lhPHV5XzNFPNg() => Initialize();
 	}
 }

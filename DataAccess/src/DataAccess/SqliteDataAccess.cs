@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SQLite;
 using System.Runtime.CompilerServices;
 using EDMPro.Common;
-using Resources2;
+using Resources;
 
 namespace DataAccess
 {
@@ -23,8 +23,8 @@ namespace DataAccess
 			// is executed and 0 is returned.
 			if (!RecordExists(value))
 			{
-				string commandText=ResourceLookup.Mns3RsXmr7(36);
-				SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(184))};
+				string commandText=ResourceLookup.GetString(36);
+				SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(184))};
 				parameters[0].Value=value;
 				result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
 			}
@@ -35,8 +35,8 @@ namespace DataAccess
 		public static bool RecordExists(object value)
 		{
 			bool result=false;
-			string commandText=ResourceLookup.Mns3RsXmr7(210);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(184))};
+			string commandText=ResourceLookup.GetString(210);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(184))};
 			parameters[0].Value=value;
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,parameters);
 			// Any returned row sets the flag; the loop drains the reader instead of stopping at
@@ -54,12 +54,12 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int SaveEntry(string value, char code, string text)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(322);
+			string commandText=ResourceLookup.GetString(322);
 			SQLiteParameter[] parameters=new SQLiteParameter[3]
 			{
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(546)),
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(184)),
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(578))
+				new SQLiteParameter(ResourceLookup.GetString(546)),
+				new SQLiteParameter(ResourceLookup.GetString(184)),
+				new SQLiteParameter(ResourceLookup.GetString(578))
 			};
 			// The char is sent as a one-character string, the same way DeleteByCode sends it, so
 			// both bind the same text form.
@@ -73,7 +73,7 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int ExecuteStatement()
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(612);
+			string commandText=ResourceLookup.GetString(612);
 			return SQLiteHelper.ExecuteNonQuery(commandText,new SQLiteParameter[0]);
 		}
 
@@ -81,7 +81,7 @@ namespace DataAccess
 		public static string GetFirstValue()
 		{
 			string result=string.Empty;
-			string commandText=ResourceLookup.Mns3RsXmr7(742);
+			string commandText=ResourceLookup.GetString(742);
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,new SQLiteParameter[0]);
 			// If several rows come back, the last one wins. With no rows the result stays empty.
 			while (reader.Read())
@@ -98,8 +98,8 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static int ExecuteWithParameter(object value)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(904);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(184))};
+			string commandText=ResourceLookup.GetString(904);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(184))};
 			parameters[0].Value=value;
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
 			return result;
@@ -108,7 +108,7 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int RunWithoutParameters()
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(1044);
+			string commandText=ResourceLookup.GetString(1044);
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,new SQLiteParameter[0]);
 			return result;
 		}
@@ -117,7 +117,7 @@ namespace DataAccess
 		public int GetFirstInt()
 		{
 			int result=0;
-			string commandText=ResourceLookup.Mns3RsXmr7(1162);
+			string commandText=ResourceLookup.GetString(1162);
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,new SQLiteParameter[0]);
 			while (reader.Read())
 			{
@@ -136,8 +136,8 @@ namespace DataAccess
 			string[] array=new string[2];
 			array[0]=string.Empty;
 			array[1]=string.Empty;
-			string commandText=ResourceLookup.Mns3RsXmr7(1278);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(184))};
+			string commandText=ResourceLookup.GetString(1278);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(184))};
 			parameters[0].Value=id;
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,parameters);
 			while (reader.Read())
@@ -156,7 +156,7 @@ namespace DataAccess
 		{
 			// With no row, both entries stay 0 from array initialization.
 			int[] array=new int[2];
-			string commandText=ResourceLookup.Mns3RsXmr7(1442);
+			string commandText=ResourceLookup.GetString(1442);
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,new SQLiteParameter[0]);
 			while (reader.Read())
 			{
@@ -170,11 +170,11 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteWithTwoIds(int firstId, int secondId)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(1548);
+			string commandText=ResourceLookup.GetString(1548);
 			SQLiteParameter[] parameters=new SQLiteParameter[2]
 			{
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(1704)),
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(1734))
+				new SQLiteParameter(ResourceLookup.GetString(1704)),
+				new SQLiteParameter(ResourceLookup.GetString(1734))
 			};
 			parameters[0].Value=firstId;
 			parameters[1].Value=secondId;
@@ -191,15 +191,15 @@ namespace DataAccess
 			// text empty and still passes it to ExecuteDataSet.
 			if (code=='1')
 			{
-				commandText=ResourceLookup.Mns3RsXmr7(1760);
+				commandText=ResourceLookup.GetString(1760);
 			}
 			else if (code=='2')
 			{
-				commandText=ResourceLookup.Mns3RsXmr7(1878);
+				commandText=ResourceLookup.GetString(1878);
 			}
 			else if (code=='3')
 			{
-				commandText=ResourceLookup.Mns3RsXmr7(1996);
+				commandText=ResourceLookup.GetString(1996);
 			}
 			result=SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
 			return result;
@@ -208,8 +208,8 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int DeleteByCode(char code)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(2156);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(546))};
+			string commandText=ResourceLookup.GetString(2156);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(546))};
 			parameters[0].Value=code.ToString();
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
 			return result;
@@ -218,7 +218,7 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataSet LoadDataSet()
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(2274);
+			string commandText=ResourceLookup.GetString(2274);
 			DataSet result=SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
 			return result;
 		}
@@ -226,7 +226,7 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteFixedCommand()
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(2348);
+			string commandText=ResourceLookup.GetString(2348);
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,new SQLiteParameter[0]);
 			return result;
 		}
@@ -235,8 +235,8 @@ namespace DataAccess
 		public int ExecuteByName(string name)
 		{
 			string commandText="";
-			commandText=ResourceLookup.Mns3RsXmr7(2396);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(2516))};
+			commandText=ResourceLookup.GetString(2396);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(2516))};
 			parameters[0].Value=name;
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
 			return result;
@@ -245,12 +245,12 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int InsertThreeFields(string first, string second, string third)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(2546);
+			string commandText=ResourceLookup.GetString(2546);
 			SQLiteParameter[] parameters=new SQLiteParameter[3]
 			{
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(2738)),
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(2768)),
-				new SQLiteParameter(ResourceLookup.Mns3RsXmr7(2792))
+				new SQLiteParameter(ResourceLookup.GetString(2738)),
+				new SQLiteParameter(ResourceLookup.GetString(2768)),
+				new SQLiteParameter(ResourceLookup.GetString(2792))
 			};
 			parameters[0].Value=first;
 			parameters[1].Value=second;
@@ -265,7 +265,7 @@ namespace DataAccess
 			// Unlike the pair readers, these slots are not pre-filled, so with no row all three
 			// entries are null.
 			string[] array=new string[3];
-			string commandText=ResourceLookup.Mns3RsXmr7(2818);
+			string commandText=ResourceLookup.GetString(2818);
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,new SQLiteParameter[0]);
 			while (reader.Read())
 			{
@@ -281,7 +281,7 @@ namespace DataAccess
 		public static DataSet LoadFixedDataSet()
 		{
 			DataSet result=new DataSet();
-			string commandText=ResourceLookup.Mns3RsXmr7(2874);
+			string commandText=ResourceLookup.GetString(2874);
 			result=SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
 			return result;
 		}
@@ -291,8 +291,8 @@ namespace DataAccess
 		{
 			// Starts from the resource value at key 3076, which is returned unchanged when the
 			// query yields no row.
-			string result=ResourceLookup.Mns3RsXmr7(3076);
-			string commandText=ResourceLookup.Mns3RsXmr7(3084);
+			string result=ResourceLookup.GetString(3076);
+			string commandText=ResourceLookup.GetString(3084);
 			SQLiteDataReader reader=SQLiteHelper.ExecuteDataReader(commandText,new SQLiteParameter[0]);
 			while (reader.Read())
 			{
@@ -305,8 +305,8 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteNamedCommand(string name)
 		{
-			string commandText=ResourceLookup.Mns3RsXmr7(3150);
-			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.Mns3RsXmr7(3224))};
+			string commandText=ResourceLookup.GetString(3150);
+			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(3224))};
 			parameters[0].Value=name;
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
 			return result;

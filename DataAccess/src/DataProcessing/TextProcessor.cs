@@ -9,12 +9,12 @@ namespace DataProcessing
 	internal partial class TextProcessor{
 [MethodImpl(MethodImplOptions.NoInlining)]
 public static  bool MatchesPattern(object e){
-return IsRegexMatch(e,Resources2.ResourceLookup.Mns3RsXmr7(3236));
+return IsRegexMatch(e,Resources.ResourceLookup.GetString(3236));
 		} 
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 public static  bool MatchesExcludedPattern(object e){
-return IsRegexMatch(e,Resources2.ResourceLookup.Mns3RsXmr7(3440));
+return IsRegexMatch(e,Resources.ResourceLookup.GetString(3440));
 		}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -25,8 +25,8 @@ string text=(string)TrimString(e.ToString());
 if(GetStringLength(text)<1)
 	return result;
 StringBuilder matched=new StringBuilder();
-string pattern=Resources2.ResourceLookup.Mns3RsXmr7(3470);
-string separator=Resources2.ResourceLookup.Mns3RsXmr7(3562);
+string pattern=Resources.ResourceLookup.GetString(3470);
+string separator=Resources.ResourceLookup.GetString(3562);
 // Collection only runs when the first match of the pattern is non-empty. If it fails or matches
 // empty text, nothing is appended and the result is an empty string.
 if(StringContains(text,GetCaptureValue(RegexMatch(text,pattern)))
@@ -81,8 +81,8 @@ return ParseInt(e)%69==0;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 public static  string QueryFirstValue(){
-string value=Resources2.ResourceLookup.Mns3RsXmr7(3568);
-string sql=Resources2.ResourceLookup.Mns3RsXmr7(3636);
+string value=Resources.ResourceLookup.GetString(3568);
+string sql=Resources.ResourceLookup.GetString(3636);
 SQLiteDataReader reader=EDMPro.Common.SQLiteHelper.ExecuteDataReader(sql,new SQLiteParameter[0]);
 // Every row overwrites value, so the last row wins. With no rows, the looked-up default is
 // returned unchanged.
@@ -97,9 +97,9 @@ return value;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 public static  int ExecuteUpdate(object e){
-string sql=Resources2.ResourceLookup.Mns3RsXmr7(3710);
+string sql=Resources.ResourceLookup.GetString(3710);
 SQLiteParameter[] parameters=new SQLiteParameter[1];
-parameters[0]=new SQLiteParameter(Resources2.ResourceLookup.Mns3RsXmr7(3800));
+parameters[0]=new SQLiteParameter(Resources.ResourceLookup.GetString(3800));
 // The value is always bound as its string form, and the parameter keeps it out of the SQL text.
 SetParameterValue(parameters[0],e.ToString());
 // Returns the number of affected rows as reported by the helper.
@@ -107,7 +107,7 @@ return EDMPro.Common.SQLiteHelper.ExecuteNonQuery(sql,parameters);
 } 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 public TextProcessor(){Initialize();
-		kP6hERutsi8h0ydMAF(this);}
+		InitializeInstance(this);}
 [MethodImpl(MethodImplOptions.NoInlining)]
 internal static bool IsRegexMatch(object e,object o){
 // Both arguments must be strings; any other type throws InvalidCastException.
@@ -202,7 +202,7 @@ internal static void SetParameterValue(object e,object o){((System.Data.Common.D
 		}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-internal static void Initialize(){RwgJ1875qAK2x6iW90.StartupInitializer.lhPHV5XzNFPNg();
+internal static void Initialize(){Protector.StartupInitializer.Initialize();
 		}
 	}
 }

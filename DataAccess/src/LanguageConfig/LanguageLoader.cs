@@ -28,15 +28,15 @@ namespace LanguageConfig
             // The path is the startup folder, a fixed folder segment, the stored language name and
             // a fixed suffix joined with plain string concatenation, so the segments must carry
             // their own separators.
-            bool fileExists = FileExists(ConcatPaths(GetStartupPath(), Resources2.ResourceLookup.GetString(3872), languageName, Resources2.ResourceLookup.GetString(3886)));
+            bool fileExists = FileExists(ConcatPaths(GetStartupPath(), Resources.ResourceLookup.GetString(3872), languageName, Resources.ResourceLookup.GetString(3886)));
             if (!fileExists)
             {
                 // When the chosen language's file is absent, the default language name is used
                 // instead; the default file is not checked and OpenText throws if it is missing
                 // too.
-                languageName = Resources2.ResourceLookup.GetString(3076);
+                languageName = Resources.ResourceLookup.GetString(3076);
             }
-            System.IO.StreamReader fileReader = (System.IO.StreamReader)OpenText(ConcatPaths(GetStartupPath(), Resources2.ResourceLookup.GetString(3872), languageName, Resources2.ResourceLookup.GetString(3886)));
+            System.IO.StreamReader fileReader = (System.IO.StreamReader)OpenText(ConcatPaths(GetStartupPath(), Resources.ResourceLookup.GetString(3872), languageName, Resources.ResourceLookup.GetString(3886)));
             string languageText = (string)ReadToEnd2(fileReader);
             // The reader is closed only on success; an exception in ReadToEnd leaves it open.
             CloseReader(fileReader);
@@ -95,7 +95,7 @@ namespace LanguageConfig
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InitializeHost()
         {
-            RwgJ1875qAK2x6iW90.StartupInitializer.Initialize();
+            Protector.StartupInitializer.Initialize();
         }
     }
 }
@@ -110,12 +110,12 @@ namespace AppStartup
             System.Windows.Forms.Application.EnableVisualStyles();
             // Must run before any window is created, otherwise Windows Forms throws.
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-            RwgJ1875qAK2x6iW90.StartupInitializer.Initialize();
+            Protector.StartupInitializer.Initialize();
             bool createdNew;
             // The named mutex is requested with initial ownership; createdNew is false when
             // another running copy already holds the name, which is what limits the program to one
             // instance.
-            System.Threading.Mutex instanceMutex = new System.Threading.Mutex(true, Resources2.ResourceLookup.GetString(3898), out createdNew);
+            System.Threading.Mutex instanceMutex = new System.Threading.Mutex(true, Resources.ResourceLookup.GetString(3898), out createdNew);
             if (createdNew)
             {
                 // The language dialog is modal and must close before the main window is built, so
@@ -130,7 +130,7 @@ namespace AppStartup
             }
             else
             {
-                System.Windows.Forms.MessageBox.Show(Resources2.ResourceLookup.GetString(3916));
+                System.Windows.Forms.MessageBox.Show(Resources.ResourceLookup.GetString(3916));
             }
         }
     }

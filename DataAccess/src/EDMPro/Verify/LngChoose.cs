@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using LanguageConfig;
-using Resources2;
+using Resources;
 
 namespace EDMPro.Verify
 {
