@@ -45,7 +45,7 @@ namespace EmailVerifyComponent
         /// </summary>
         public EmailVerifier()
         {
-			Engine.SMTP.ServersList d;
+			Engine.SMTP.ServersList proxies;
 
 			// If the string table is not loaded, the constructor returns with every field at its
 			// default, so _Mailer and _Proxy are null.
@@ -76,9 +76,9 @@ namespace EmailVerifyComponent
 				_Mailer.Timeout = _Timeout * 1000;
 				// The SOCKS5 list holds _Proxy as its only entry. Verify passes this same list to
 				// every Sender it creates.
-				d = new Engine.SMTP.ServersList();
-				d.Add(_Proxy);
-				_Mailer.Socks5List = d;
+				proxies = new Engine.SMTP.ServersList();
+				proxies.Add(_Proxy);
+				_Mailer.Socks5List = proxies;
 			}
 			catch (System.Exception ex) { Common.ExMgr.Error(ex); }
 		}
@@ -108,20 +108,20 @@ namespace EmailVerifyComponent
 			// The task comes in as object. Anything other than an SMTPTask throws
 			// InvalidCastException here.
 			Engine.SMTP.SMTPTask smtpTask = (Engine.SMTP.SMTPTask)task;
-			Result d;
-			Common.SendingResult f;
+			Result result;
+			Common.SendingResult status;
 
-			d = new Result();
-			d.SMTPCode = smtpTask.Reply.IntCode;
-			d.SMTPMessage = smtpTask.Reply.Message;
-			d.Log = smtpTask.Log.ToString();
+			result = new Result();
+			result.SMTPCode = smtpTask.Reply.IntCode;
+			result.SMTPMessage = smtpTask.Reply.Message;
+			result.Log = smtpTask.Log.ToString();
 			// The status is looked up from both the numeric reply code and the reply text, so one
 			// code can map to different statuses.
-			f = _StatusNames.Get(d.SMTPCode, d.SMTPMessage);
-			d.Code = f.Code;
-			d.Name = f.Name;
-			d.Description = f.Description;
-			return d;
+			status = _StatusNames.Get(result.SMTPCode, result.SMTPMessage);
+			result.Code = status.Code;
+			result.Name = status.Name;
+			result.Description = status.Description;
+			return result;
 		}
 
 
@@ -137,17 +137,17 @@ namespace EmailVerifyComponent
 		{
 			try
 			{
-				Engine.SMTP.SMTPTask d;
+				Engine.SMTP.SMTPTask task;
 				Engine.SMTP.SMTPTasks tasks;
 
-				d = new Engine.SMTP.SMTPTask();
-				d.SetStatus("", "Task is in queue");
-				d.From = _FROM;
-				d.DomainForHELO = _DomainForHELO;
-				d.PrimaryDNS = _PrimaryDNS;
-				d.SecondaryDNS = _SecondaryDNS;
-				d.Rcpt = EmailAddress;
-				d.Message = "";
+				task = new Engine.SMTP.SMTPTask();
+				task.SetStatus("", "Task is in queue");
+				task.From = _FROM;
+				task.DomainForHELO = _DomainForHELO;
+				task.PrimaryDNS = _PrimaryDNS;
+				task.SecondaryDNS = _SecondaryDNS;
+				task.Rcpt = EmailAddress;
+				task.Message = "";
 
 				// The lock is entered and exited on one captured reference. If Tasks is null,
 				// Monitor.Enter throws and the method returns null.
@@ -157,16 +157,16 @@ namespace EmailVerifyComponent
 				{
 					// The task joins Tasks before the mailer gets it, so it is listed before any
 					// processing can start.
-					_Tasks.Add(d);
+					_Tasks.Add(task);
 				}
 				finally { Monitor.Exit(tasks); }
 
-				d.Status = ("Task is in queue");
+				task.Status = ("Task is in queue");
 				// The log gets its queue entry before AddTask, so that entry always comes first in
 				// the log.
-				d.Log.Append("Task is in queue:");
-				_Mailer.AddTask(d);
-				return d;
+				task.Log.Append("Task is in queue:");
+				_Mailer.AddTask(task);
+				return task;
 			}
 			catch (System.Exception ex) { Common.ExMgr.Error(ex); return null; }
 		}
@@ -182,64 +182,58 @@ namespace EmailVerifyComponent
 		/// <returns>Result object.</returns>
 		public IResult Verify(string EmailAddress)
 		{
-			Common.SendingResult f;
-			Result s;
-			Engine.SMTP.SMTPTask t;
-			Engine.SMTP.Sender z;
-			Engine.SMTP.SMTPTask x;
-			IResult g;
+			Common.SendingResult status;
+			Result malformedResult;
+			Engine.SMTP.Sender sender;
+			Engine.SMTP.SMTPTask task;
+			IResult result;
 
 			try
 			{
-				bool h;
-
-				h = EmailAddressIsValid(EmailAddress);
-				if (h)
+				if (EmailAddressIsValid(EmailAddress))
 				{
-					x = new Engine.SMTP.SMTPTask();
-					x.From = _FROM;
-					x.DomainForHELO = _DomainForHELO;
-					x.PrimaryDNS = _PrimaryDNS;
-					x.SecondaryDNS = _SecondaryDNS;
-					x.Rcpt = EmailAddress;
-					x.Message = "";
-					t = x;
+					task = new Engine.SMTP.SMTPTask();
+					task.From = _FROM;
+					task.DomainForHELO = _DomainForHELO;
+					task.PrimaryDNS = _PrimaryDNS;
+					task.SecondaryDNS = _SecondaryDNS;
+					task.Rcpt = EmailAddress;
+					task.Message = "";
 
-					z = new Engine.SMTP.Sender();
+					sender = new Engine.SMTP.Sender();
 
 					// When a proxy is in use the one-off task gets the highest priority; in direct
 					// mode it gets a scheduled start.
-					h = _Mailer.SendingMode != Engine.SMTP.SendingMode.Direct;
-					if (h)
-						t.SendingMode = Engine.SMTP.TaskSendingMode.HighestPriority;
+					if (_Mailer.SendingMode != Engine.SMTP.SendingMode.Direct)
+						task.SendingMode = Engine.SMTP.TaskSendingMode.HighestPriority;
 					else
-						t.SendingMode = Engine.SMTP.TaskSendingMode.ScheduledStart;
+						task.SendingMode = Engine.SMTP.TaskSendingMode.ScheduledStart;
 
-					z.Socks5List = _Mailer.Socks5List;
-					z.Timeout = _Mailer.Timeout;
-					z.smtpTask = t;
-					t.Sender = z;
+					sender.Socks5List = _Mailer.Socks5List;
+					sender.Timeout = _Mailer.Timeout;
+					sender.smtpTask = task;
+					task.Sender = sender;
 					// TestSend runs on the caller's thread. This task bypasses the mailer queue
 					// and is never added to Tasks.
-					z.TestSend();
+					sender.TestSend();
 
-					g = BuildResult(t);
+					result = BuildResult(task);
 				}
 				else
 				{
 					// Malformed addresses get status entry 3 without any network dialogue.
 					// SMTPCode, SMTPMessage and Log keep the defaults of a new Result.
-					f = _StatusNames[3];
-					s = new Result();
-					s.Code = f.Code;
-					s.Name = f.Name;
-					s.Description = f.Description;
-					g = s;
+					status = _StatusNames[3];
+					malformedResult = new Result();
+					malformedResult.Code = status.Code;
+					malformedResult.Name = status.Name;
+					malformedResult.Description = status.Description;
+					result = malformedResult;
 				}
 			}
-			catch (System.Exception ex) { Common.ExMgr.Error(ex); g = null; }
+			catch (System.Exception ex) { Common.ExMgr.Error(ex); result = null; }
 
-			return (g);
+			return (result);
 		}
 
 
@@ -373,10 +367,7 @@ namespace EmailVerifyComponent
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			
 			set {
-				bool i;
-
-				i = !value;
-				if (i)
+				if (!value)
 					_Mailer.SendingMode = Engine.SMTP.SendingMode.Direct;
 				else
 					_Mailer.SendingMode = Engine.SMTP.SendingMode.ViaSocks5;
