@@ -15,8 +15,7 @@ namespace LanguageConfig
             // by the time parsing starts.
             System.IO.StringReader languageReader = new System.IO.StringReader((string)ReadLanguageText());
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(EDMPro.Common.LngInfo));
-            EDMPro.Common.LngInfo languageInfo = (EDMPro.Common.LngInfo)Deserialize2(serializer, languageReader);
-            return languageInfo;
+            return (EDMPro.Common.LngInfo)Deserialize(serializer, languageReader);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -28,8 +27,7 @@ namespace LanguageConfig
             // The path is the startup folder, a fixed folder segment, the stored language name and
             // a fixed suffix joined with plain string concatenation, so the segments must carry
             // their own separators.
-            bool fileExists = FileExists(ConcatPaths(GetStartupPath(), Resources.ResourceLookup.GetString(3872), languageName, Resources.ResourceLookup.GetString(3886)));
-            if (!fileExists)
+            if (!FileExists(ConcatPaths(GetStartupPath(), Resources.ResourceLookup.GetString(3872), languageName, Resources.ResourceLookup.GetString(3886))))
             {
                 // When the chosen language's file is absent, the default language name is used
                 // instead; the default file is not checked and OpenText throws if it is missing
@@ -37,7 +35,7 @@ namespace LanguageConfig
                 languageName = Resources.ResourceLookup.GetString(3076);
             }
             System.IO.StreamReader fileReader = (System.IO.StreamReader)OpenText(ConcatPaths(GetStartupPath(), Resources.ResourceLookup.GetString(3872), languageName, Resources.ResourceLookup.GetString(3886)));
-            string languageText = (string)ReadToEnd2(fileReader);
+            string languageText = (string)ReadToEnd(fileReader);
             // The reader is closed only on success; an exception in ReadToEnd leaves it open.
             CloseReader(fileReader);
             return languageText;
@@ -57,10 +55,10 @@ namespace LanguageConfig
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object Deserialize2(object e, object o) => ((System.Xml.Serialization.XmlSerializer)e).Deserialize((System.IO.TextReader)o);
+        internal static object Deserialize(object serializer, object reader) => ((System.Xml.Serialization.XmlSerializer)serializer).Deserialize((System.IO.TextReader)reader);
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object GetEntryValue(object e) => ((DataAccess.SqliteDataAccess)e).GetFirstString();
+        internal static object GetEntryValue(object dataAccess) => ((DataAccess.SqliteDataAccess)dataAccess).GetFirstString();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static object GetStartupPath()
@@ -69,28 +67,28 @@ namespace LanguageConfig
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ConcatPaths(object e, object o, object v, object w)
+        internal static object ConcatPaths(object first, object second, object third, object fourth)
         {
-            return string.Concat((string)e, (string)o, (string)v, (string)w);
+            return string.Concat((string)first, (string)second, (string)third, (string)fourth);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static bool FileExists(object e)
+        internal static bool FileExists(object path)
         {
-            return System.IO.File.Exists((string)e);
+            return System.IO.File.Exists((string)path);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object OpenText(object e)
+        internal static object OpenText(object path)
         {
-            return System.IO.File.OpenText((string)e);
+            return System.IO.File.OpenText((string)path);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static object ReadToEnd2(object e) => ((System.IO.TextReader)e).ReadToEnd();
+        internal static object ReadToEnd(object reader) => ((System.IO.TextReader)reader).ReadToEnd();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        internal static void CloseReader(object e) => ((System.IO.TextReader)e).Close();
+        internal static void CloseReader(object reader) => ((System.IO.TextReader)reader).Close();
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void InitializeHost()
