@@ -185,7 +185,6 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DataSet GetDataSetByCode(char code)
 		{
-			DataSet result=new DataSet();
 			string commandText=string.Empty;
 			// Only the codes '1', '2' and '3' choose a query. Any other code leaves the command
 			// text empty and still passes it to ExecuteDataSet.
@@ -201,8 +200,7 @@ namespace DataAccess
 			{
 				commandText=ResourceLookup.GetString(1996);
 			}
-			result=SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
-			return result;
+			return SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -234,8 +232,7 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int ExecuteByName(string name)
 		{
-			string commandText="";
-			commandText=ResourceLookup.GetString(2396);
+			string commandText=ResourceLookup.GetString(2396);
 			SQLiteParameter[] parameters=new SQLiteParameter[1]{new SQLiteParameter(ResourceLookup.GetString(2516))};
 			parameters[0].Value=name;
 			int result=SQLiteHelper.ExecuteNonQuery(commandText,parameters);
@@ -280,10 +277,8 @@ namespace DataAccess
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static DataSet LoadFixedDataSet()
 		{
-			DataSet result=new DataSet();
 			string commandText=ResourceLookup.GetString(2874);
-			result=SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
-			return result;
+			return SQLiteHelper.ExecuteDataSet(commandText,new SQLiteParameter[0]);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
